@@ -54,8 +54,8 @@ public class GameManagerScript : MonoBehaviour
 
         rewardBasedVideo = RewardBasedVideoAd.Instance;
         RequestRewardBasedVideo();
-        // Subscribed on every Start and never removed, so each scene load adds one more handler to
-        // the shared ad instance.
+        // Subscribed on every Start to the shared ad instance; OnDestroy removes it, so a destroyed
+        // scene's manager never pays.
         rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         ResultImage.SetActive(false);
         // WeaponHold is 1-based (default 1), so gun 1 maps to Guns[0]; a stored value above
@@ -69,6 +69,11 @@ public class GameManagerScript : MonoBehaviour
         GoogleMobileAdsScript.Instance.RequestInterstitial();
 
     }
+    void OnDestroy()
+    {
+        rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+    }
+
     public void RequestRewardBasedVideo()
     {
         string ID = rewardedAdID;
@@ -150,9 +155,8 @@ public class GameManagerScript : MonoBehaviour
 
     void DelayedFunc()
     {
-        // Adds the saved Score key to OverallScore; scoreCount is not written there, so this adds
-        // whatever Score last held.
-        PlayerPrefs.SetInt("OverallScore", PlayerPrefs.GetInt("OverallScore") + PlayerPrefs.GetInt("Score"));
+        // Adds this run's score to OverallScore.
+        PlayerPrefs.SetInt("OverallScore", PlayerPrefs.GetInt("OverallScore") + scoreCount);
 
         resultPanel.SetActive(true);
          if (Advertisement.IsReady())

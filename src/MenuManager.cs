@@ -60,6 +60,11 @@ public class MenuManager : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+    }
+
     public void RequestRewardBasedVideo()
     {
         string ID =rewardedAdID;
