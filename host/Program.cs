@@ -104,18 +104,19 @@ public static class Host
             else continue;
             separator = " | ";
         }
-        state.Append("\n ");
+        var extras = new StringBuilder();
         foreach (GameObject obj in live)
         {
-            if (obj.GetComponent<Slider>() is Slider slider) state.Append(" loading: " + slider.value.ToString("0.00"));
-            if (obj.transform.parent?.name == "Guns" || obj.name.EndsWith("Nozzle")) state.Append(" active: " + obj.name);
-            if (obj.name == "HealthBar") state.Append(" car health: " + obj.GetComponent<Image>().fillAmount.ToString("0.00"));
-            if (obj.name == "Background") state.Append(" background: " + obj.GetComponent<Image>().sprite?.name);
-            if (obj.name == "Car" && obj.GetComponent<AudioSource>().enabled) state.Append(" car sound on");
+            if (obj.GetComponent<Slider>() is Slider slider) extras.Append(" loading: " + slider.value.ToString("0.00"));
+            if (obj.transform.parent?.name == "Guns" || obj.name.EndsWith("Nozzle")) extras.Append(" active: " + obj.name);
+            if (obj.name == "HealthBar") extras.Append(" car health: " + obj.GetComponent<Image>().fillAmount.ToString("0.00"));
+            if (obj.name == "Background") extras.Append(" background: " + obj.GetComponent<Image>().sprite?.name);
+            if (obj.name == "Car" && obj.GetComponent<AudioSource>().enabled) extras.Append(" car sound on");
             if (obj.name != "Target") continue;
             Quaternion q = obj.transform.rotation;
-            state.Append(" target angle: " + ((Math.Atan2(q.z, q.w) * 360 / Math.PI + 360) % 360).ToString("0"));
+            extras.Append(" target angle: " + ((Math.Atan2(q.z, q.w) * 360 / Math.PI + 360) % 360).ToString("0"));
         }
+        if (extras.Length > 0) state.Append("\n " + extras);
         return state.ToString();
     }
 }

@@ -233,7 +233,7 @@ namespace UnityEngine
         static bool IsLive(MonoBehaviour b) => b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
         static IEnumerable<MonoBehaviour> Live() =>
-            scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().Where(IsLive);
+            scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().Where(IsLive);
 
         internal static void After(double delay, GameObject owner, Action run) => timers.Add((now + delay, owner, run));
 
