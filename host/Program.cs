@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    static bool quit;
+    static bool quit, loaded;
 
     public static void Main(string[] args)
     {
@@ -39,12 +39,19 @@ public static class Host
     /// <summary>Loads the named scene and runs its first frame.</summary>
     public static void Start(string scene)
     {
-        Engine.build = Scenes.Build;
+        Engine.build = name =>
+        {
+            Scenes.Build(name);
+            loaded = true;
+        };
         Engine.Load(scene);
         Engine.Step();
     }
 
-    /// <summary>Runs one command, then one frame (wait: that much game time in frames).</summary>
+    /// <summary>
+    /// Runs one command, then one frame (wait: that much game time in frames), and the first frame
+    /// of a scene that the last frame loaded.
+    /// </summary>
     public static void Do(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -63,7 +70,12 @@ public static class Host
             case "quit": quit = true; return;
             default: Console.WriteLine("unknown command: " + line); return;
         }
-        for (int i = 0; i < frames; i++) Engine.Step();
+        for (int i = 0; i < frames; i++)
+        {
+            loaded = false;
+            Engine.Step();
+        }
+        if (loaded) Engine.Step();
     }
 
     /// <summary>A button's click: the scene's public handler of that name, or the garage button.</summary>

@@ -134,7 +134,7 @@ public class PlayTests : GameTest
         Assert.Equal((1f, false), (Time.timeScale, IsOpen("PausePanel")));
         Assert.Equal(1, Count("open: https://play.google.com/store/apps/details?id=com.mellerel.gun.shooting.real.gun.shooter.game2d"));
         GameManagerScript manager = GameManagerScript.instance;
-        Run("tap Restart", "wait 0.02");
+        Run("tap Restart");
         Assert.Equal("PlayMode", Engine.sceneName);
         Assert.NotSame(manager, GameManagerScript.instance);
         Run("tap MainMenu");
