@@ -96,10 +96,11 @@ public static class Host
         Console.WriteLine("no button calls " + handler);
     }
 
-    /// <summary>The newest active object of that name (a copy counts too).</summary>
-    public static GameObject Find(string name) =>
-        Engine.scene.LastOrDefault(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"))
-        ?? throw new ArgumentException("no object " + name);
+    /// <summary>The newest active object of that name (a copy counts too), or null.</summary>
+    public static GameObject Live(string name) =>
+        Engine.scene.LastOrDefault(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
+
+    static GameObject Find(string name) => Live(name) ?? throw new ArgumentException("no object " + name);
 
     public static string State()
     {

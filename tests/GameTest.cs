@@ -32,10 +32,9 @@ public abstract class GameTest
 
     protected static void Shoot() => Run("press F", "wait 1.1", "release F");
 
-    protected static GameObject Find(string name) => Host.Find(name);
+    protected static GameObject Find(string name) => Host.Live(name);
 
-    protected static bool IsOpen(string name) =>
-        Engine.scene.Any(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
+    protected static bool IsOpen(string name) => Host.Live(name) != null;
 
     protected static string Shown(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
