@@ -87,7 +87,8 @@ public class CarController : MonoBehaviour {
         centerNoozle.SetActive(false);
         leftNoozle.SetActive(true);
         rightNoozle.SetActive(true);
-        // Double fire lasts 10 seconds, then the centre nozzle comes back.
+        // Double fire lasts 10 seconds from the latest pickup, then the centre nozzle comes back.
+        CancelInvoke("doubleFireDeActiveFunc");
         Invoke("doubleFireDeActiveFunc", 10f);
 
     }

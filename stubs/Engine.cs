@@ -94,7 +94,10 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started;
 
         /// <summary>Calls the named method after time seconds of scaled game time.</summary>
-        public void Invoke(string methodName, float time) => Engine.After(time, gameObject, () => Send(methodName));
+        public void Invoke(string methodName, float time) => Engine.After(time, gameObject, () => Send(methodName), (this, methodName));
+
+        /// <summary>Drops the pending Invokes of the named method.</summary>
+        public void CancelInvoke(string methodName) => Engine.Cancel((this, methodName));
 
         public static void print(object message) => Debug.Log(message);
 
@@ -164,7 +167,7 @@ namespace UnityEngine
         public static Action<string> build;
         internal static string pendingScene;
         internal static double now;
-        static readonly List<(double at, GameObject owner, Action run)> timers = new List<(double, GameObject, Action)>();
+        static readonly List<(double at, GameObject owner, Action run, object key)> timers = new List<(double, GameObject, Action, object)>();
         static readonly List<GameObject> dying = new List<GameObject>();
 
         /// <summary>Takes an object the host built, with its children, out of the scene.</summary>
@@ -235,7 +238,9 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Live() =>
             scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().Where(IsLive);
 
-        internal static void After(double delay, GameObject owner, Action run) => timers.Add((now + delay, owner, run));
+        internal static void After(double delay, GameObject owner, Action run, object key = null) => timers.Add((now + delay, owner, run, key));
+
+        internal static void Cancel(object key) => timers.RemoveAll(t => key.Equals(t.key));
 
         internal static void Destroy(GameObject obj, float delay)
         {

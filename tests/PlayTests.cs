@@ -145,7 +145,7 @@ public class PlayTests : GameTest
     public void ARewardedVideoAfterTheMenuPaysOnce()
     {
         Host.Start("MainMenu");
-        Run("tap Garage", "tap SelectButton", "wait 2", "tap ShowRewardedAdInGunSelection");
+        Run("tap Garage", "tap SelectButton", "wait 2", "tap Restart", "tap Restart", "tap ShowRewardedAdInGunSelection");
         Assert.Equal(("PlayMode", 100), (Engine.sceneName, PlayerPrefs.GetInt("Coins")));
         Assert.Equal(Color.green, Find("Notice").GetComponent<Text>().color);
         Run("wait 1");
