@@ -38,15 +38,10 @@ public class loadingGamePlay : MonoBehaviour {
 
         else if (loadSlider.value >= .6f && once == false)
         {
-
-            
-            {
-
-                GoogleMobileAdsScript.Instance.ShowInterstitial();
-                GoogleMobileAdsScript.Instance.RequestInterstitial();
-                // once makes the ad show a single time in this load.
-                once = true;
-            }
+            GoogleMobileAdsScript.Instance.ShowInterstitial();
+            GoogleMobileAdsScript.Instance.RequestInterstitial();
+            // once makes the ad show a single time in this load.
+            once = true;
         }
 	}
 }
