@@ -38,8 +38,7 @@ public class CarController : MonoBehaviour {
                 // Lerp clamps its factor to 0..1, so a 0.02 s step removes 0.18 of the bar.
                 playerHealthBar.fillAmount -= Mathf.Lerp(0, 1, Time.deltaTime * 9);
                 Destroy(col.gameObject);
-                Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
-                Instantiate(fireExplosion, pos, Quaternion.identity);
+                Instantiate(fireExplosion, this.transform.position, Quaternion.identity);
             }
             else
             {   
@@ -108,8 +107,7 @@ public class CarController : MonoBehaviour {
 
     void ExplosionActiveFunc()
     {
-        Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
-        Instantiate(fireExplosion, pos, Quaternion.identity);
+        Instantiate(fireExplosion, this.transform.position, Quaternion.identity);
         Destroy(this.gameObject);
 
     }

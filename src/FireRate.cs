@@ -26,7 +26,7 @@ public class FireRate : MonoBehaviour {
         
         once = false;
         gameOver = false;
-        imageObj.GetComponent<Image>().sprite = bg_sprite;
+        imageObj.sprite = bg_sprite;
         fireCount = 0;
         fireLeft.text = totalFires.ToString();
         // Stage number is 1 plus the sibling index, so the stage order in the hierarchy sets the

@@ -33,10 +33,10 @@ public class FireScript : MonoBehaviour {
 		// seconds of holding.
 		timer = timer - Time.deltaTime;
 		if(timer <= 0f){
-			Vector3 pos = new Vector3(this.transform.position.x , this.transform.position.y , this.transform.position.z);
+			Vector3 pos = this.transform.position;
 			Instantiate(bullet, pos, transform.rotation);
 			
-			Transform clone = Instantiate(MuzzleFlashPrefab, pos, transform.localRotation) as Transform;
+			Transform clone = Instantiate(MuzzleFlashPrefab, pos, transform.localRotation);
 			Destroy(clone.gameObject, 0.22f);
 			
 			timer = delayTimer;

@@ -76,9 +76,8 @@ public class GameManagerScript : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string ID = rewardedAdID;
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, ID);
+        rewardBasedVideo.LoadAd(request, rewardedAdID);
     }
 
 
@@ -214,10 +213,10 @@ public class GameManagerScript : MonoBehaviour
     /// </summary>
     private void LateCall()
     {
-        FindObjectOfType<FireRate>().gameObject.transform.GetChild(0).gameObject.SetActive(true);
-        FindObjectOfType<FireRate>().gameObject.transform.GetChild(0).gameObject.GetComponent<Explodable>().fragmentInEditor();
+        FindObjectOfType<FireRate>().transform.GetChild(0).gameObject.SetActive(true);
+        FindObjectOfType<FireRate>().transform.GetChild(0).GetComponent<Explodable>().fragmentInEditor();
 
-        AudioSource audioSource = FindObjectOfType<FireRate>().gameObject.transform.GetChild(0).gameObject.transform.GetChild(10).gameObject.AddComponent<AudioSource>();
+        AudioSource audioSource = FindObjectOfType<FireRate>().transform.GetChild(0).GetChild(10).gameObject.AddComponent<AudioSource>();
         audioSource.clip = clip;
 
         audioSource.Play();
@@ -287,8 +286,6 @@ public class GameManagerScript : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         ResultImage.SetActive(true);
 
 
@@ -299,7 +296,7 @@ public class GameManagerScript : MonoBehaviour
 
 
         Invoke("Setoff", 1f);
-        // Also a fixed 100 coins; args.Amount is read but not used.
+        // Also a fixed 100 coins; args.Amount is not used.
         PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 100);
 
     }

@@ -67,9 +67,8 @@ public class MenuManager : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string ID =rewardedAdID;
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, ID);
+        rewardBasedVideo.LoadAd(request, rewardedAdID);
     }
 
     public void PlayAdd()
@@ -172,8 +171,6 @@ public class MenuManager : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type; 
-        double amount = args.Amount;
         ResultImage.SetActive(true);
 
 

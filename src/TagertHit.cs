@@ -27,8 +27,8 @@ public class TagertHit : MonoBehaviour {
             // Only the first contact point is used for the mark and the push.
             ContactPoint2D contact = col.contacts[0];
 
-            GetComponent<Rigidbody2D>().AddForceAtPosition(Vector3.up*1f, contact.point);
-            GameObject obj = Instantiate(BulletKhola, contact.point, Quaternion.identity) as GameObject;
+            GetComponent<Rigidbody2D>().AddForceAtPosition(Vector3.up, contact.point);
+            GameObject obj = Instantiate(BulletKhola, contact.point, Quaternion.identity);
             // Parenting the mark makes it turn with the target.
             obj.transform.parent = gameObject.transform;
 

@@ -17,8 +17,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class RewardBasedVideoAd
@@ -37,7 +35,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("ad: AdMob rewarded video");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 100 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 
