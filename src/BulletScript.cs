@@ -14,7 +14,7 @@ public class BulletScript : MonoBehaviour
     void Update()
     {
         // Moves along the bullet's local up axis at speed units per second.
-        this.transform.Translate(new Vector3(0, 1, 0) * speed * Time.deltaTime);
+        this.transform.Translate(Vector3.up * speed * Time.deltaTime);
     }
 
     private void OnTriggerEnter2D(Collider2D col)
