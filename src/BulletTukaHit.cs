@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class BulletTukaHit : MonoBehaviour {
 
-    Explodable ex;
+    Explodable explodable;
     GameObject hurdle;
 	// Use this for initialization
 	void Start () {
 
-        ex = GetComponentInParent<Explodable>();
+        explodable = GetComponentInParent<Explodable>();
         hurdle = GameObject.FindGameObjectWithTag("Hurdel");
 	}
 
@@ -21,7 +21,7 @@ public class BulletTukaHit : MonoBehaviour {
             FireRate.gameOver = true;
             // A solid hurdle ends the run; Replay makes it a trigger again.
             hurdle.GetComponent<BoxCollider2D>().isTrigger = false;
-            ex.explode();
+            explodable.explode();
 
             GameManagerScript.instance.ResultPanelFunc();
         }

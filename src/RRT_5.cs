@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns slowly up to 200, then uses ten times x (2000 to 2200 degrees) for a fast blur until x
-/// passes 220.
+/// Turns slowly up to 200, then uses ten times the angle (2000 to 2200 degrees) for a fast blur
+/// until the angle passes 220.
 /// </summary>
 public class RRT_5 : MonoBehaviour {
-    float x;
+    float angle;
     public int speedRotate;
     // Use this for initialization
     void Start () {
@@ -14,18 +14,18 @@ public class RRT_5 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        x = x + Time.deltaTime * speedRotate;
-        if (x >= 200)
+        angle = angle + Time.deltaTime * speedRotate;
+        if (angle >= 200)
         {
-            transform.rotation = Quaternion.Euler(0, 0, x*10);
-            if (x > 220)
+            transform.rotation = Quaternion.Euler(0, 0, angle*10);
+            if (angle > 220)
             {
-                x = 0;
+                angle = 0;
             }
         }
         else
         {
-            transform.rotation = Quaternion.Euler(0, 0, x);
+            transform.rotation = Quaternion.Euler(0, 0, angle);
         }
 
 

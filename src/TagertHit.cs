@@ -28,9 +28,9 @@ public class TagertHit : MonoBehaviour {
             ContactPoint2D contact = col.contacts[0];
 
             GetComponent<Rigidbody2D>().AddForceAtPosition(Vector3.up, contact.point);
-            GameObject obj = Instantiate(BulletKhola, contact.point, Quaternion.identity);
+            GameObject mark = Instantiate(BulletKhola, contact.point, Quaternion.identity);
             // Parenting the mark makes it turn with the target.
-            obj.transform.parent = gameObject.transform;
+            mark.transform.parent = gameObject.transform;
 
 
             GameManagerScript.instance.scoreCount = GameManagerScript.instance.scoreCount + 1;

@@ -9,14 +9,14 @@ public class loadingGamePlay : MonoBehaviour {
 
     public Slider loadSlider;
     public float loadTime;
-    int lev;
+    int level;
     bool once;
 
 	// Use this for initialization
 	void Start () {
 
         loadSlider.value = 0;
-        lev = PlayerPrefs.GetInt("Level", 1);
+        level = PlayerPrefs.GetInt("Level", 1);
         once = false;
 
         GoogleMobileAdsScript.Instance.RequestInterstitial();
